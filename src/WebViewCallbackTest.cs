@@ -1,0 +1,31 @@
+using UnityEngine;
+using System;
+using Kogarasi.WebView;
+    /// <summary>
+    /// Navigation handler for the more-games page. The text after the first '=' in the URL decides
+    /// the action.
+    /// </summary>
+    internal class WebViewCallbackTest : IWebViewCallback
+    {
+        public void onLoadStart(string url)
+        {
+        	String[] aaa=url.Split('=');
+						if(aaa.Length>1 && aaa[1]=="close") {
+								WebViewTest.mee.hidWebView();
+						}else if(aaa.Length>1 && aaa[1]!=null && aaa[1].Length >8) {
+								if(WebViewTest.mee.webview.isVisible) {		
+										string gotoMarket="market://details?id="+aaa[1];
+									gameConfigs.mee.clickstorePHP(aaa[1],"mgnormal");
+									Application.OpenURL(gotoMarket+"&referrer="+gameConfigs.gamePackageID+"_mgnormal");
+								}
+						}
+        }
+
+        public void onLoadFinish(string url)
+        {
+         }
+
+        public void onLoadFail(string url)
+        {
+         }
+    }
