@@ -3,8 +3,6 @@ using Xunit;
 
 public class JobTests
 {
-    const string CloseMenuPromo = "tap 1200 680", MenuPromoImage = "tap 640 400";
-
     [Fact]
     public void StartUp_ChecksTheSettingsAndFallsBackToTheLocalConfig()
     {
@@ -36,7 +34,7 @@ public class JobTests
     [Fact]
     public void MenuPromo_CloseButtonLoadsTheMenu()
     {
-        var output = Game.Play(Game.Config(), "wait 1", CloseMenuPromo);
+        var output = Game.Play(Game.Config(), "wait 1", Game.CloseMenuPromo);
         Assert.Contains("Analytics hit NewAd MenuAdClosed  -1", output);
         Assert.Contains("LoadLevel Menu", output);
         Assert.DoesNotContain("MenuAdClick", output);
@@ -45,7 +43,7 @@ public class JobTests
     [Fact]
     public void ExitPromo_BackKeyShowsItAndATapOpensItsLink()
     {
-        var output = Game.Play(Game.Config(), "wait 1", CloseMenuPromo, "key Escape", MenuPromoImage);
+        var output = Game.Play(Game.Config(), "wait 1", Game.CloseMenuPromo, "key Escape", Game.MenuPromoImage);
         Assert.Contains("renlatia  menuImg shwthis", output);
         Assert.Contains("OpenURL market://details?id=com.promo.exit&referrer=com.my.game_menuadExit", output);
         Assert.Contains("click_to=com.promo.exit&click_type=menuadExit", Game.Requests.Last());
@@ -54,7 +52,7 @@ public class JobTests
     [Fact]
     public void MoreGames_ShowsThePageAndOpensAGameFromIt()
     {
-        var output = Game.Play(Game.Config(), "set gameConfigs.showWebview true", "wait 1", CloseMenuPromo,
+        var output = Game.Play(Game.Config(), "set gameConfigs.showWebview true", "wait 1", Game.CloseMenuPromo,
             "call moreGames", "link https://pages.example/mg2?id=com.promo.game");
         Assert.Contains("WebViewBehavior shown", output);
         Assert.Contains("OpenURL market://details?id=com.promo.game&referrer=com.my.game_mgnormal", output);
@@ -64,7 +62,7 @@ public class JobTests
     [Fact]
     public void ExitPage_BackKeyShowsItAndYesQuits()
     {
-        var output = Game.Play(Game.Config(), "set gameConfigs.showWebview true", "wait 1", CloseMenuPromo,
+        var output = Game.Play(Game.Config(), "set gameConfigs.showWebview true", "wait 1", Game.CloseMenuPromo,
             "key Escape", "link https://pages.example/exit2?answer=yes", "call jarToast after");
         Assert.Contains("WebViewBehavior2 shown", output);
         Assert.EndsWith("Application.Quit\n", output);
@@ -73,7 +71,7 @@ public class JobTests
     [Fact]
     public void PageActions_MenuPageShowsAdmobAndReportsThePage()
     {
-        var output = Game.Play(Game.Config(), "wait 1", CloseMenuPromo, "call runActions menupage");
+        var output = Game.Play(Game.Config(), "wait 1", Game.CloseMenuPromo, "call runActions menupage");
         Assert.Contains("Admob ad shown", output);
         Assert.Contains("G+ bar shown: false", output);
         Assert.Contains("Analytics hit pagesn Menu  -1", output);
@@ -93,7 +91,7 @@ public class JobTests
     [Fact]
     public void ClickTracking_AMenuPromoTapReportsTheClickAndOpensTheLinkWithAReferrer()
     {
-        var output = Game.Play(Game.Config(), "wait 1", MenuPromoImage, "wait 0.1");
+        var output = Game.Play(Game.Config(), "wait 1", Game.MenuPromoImage, "wait 0.1");
         Assert.Equal("GET http://gamestats.example/gamedownload/click.php?click_from=com.my.game&click_to=com.promo.menu&click_type=menuad HTTP/1.1",
             Game.Requests.Last());
         Assert.Contains("balatm stored click to server..com.promo.menu menuad", output);

@@ -5,7 +5,7 @@ using Xunit;
 
 public class RuleTests
 {
-    const string CloseMenuPromo = "tap 1200 680", MenuPromoImage = "tap 640 400", ShowWebview = "set gameConfigs.showWebview true";
+    const string ShowWebview = "set gameConfigs.showWebview true";
 
     static void Before(string output, string first, string then) =>
         Assert.InRange(output.IndexOf(first), 0, output.IndexOf(then));
@@ -41,10 +41,10 @@ public class RuleTests
         Assert.Contains("renlatia pic png NOT loaded IO=file:///nowhere/promo.png", output);
         Assert.Contains("LoadLevel Menu", output);
 
-        output = Game.Play(Game.Config(("id=com.promo.menu", "id=com.promo.menu&amp;referrer=ads")), "wait 1", MenuPromoImage);
+        output = Game.Play(Game.Config(("id=com.promo.menu", "id=com.promo.menu&amp;referrer=ads")), "wait 1", Game.MenuPromoImage);
         Assert.Equal(1, output.Count("OpenURL market://details?id=com.promo.menu&referrer=ads"));
 
-        output = Game.Play(Game.Config(("linkto=\"market://details?id=com.promo.menu\"", "linkto=\"\"")), "wait 1", MenuPromoImage, "call jarToast tapped", "wait 1.5");
+        output = Game.Play(Game.Config(("linkto=\"market://details?id=com.promo.menu\"", "linkto=\"\"")), "wait 1", Game.MenuPromoImage, "call jarToast tapped", "wait 1.5");
         Assert.Contains("Analytics hit NewAd MenuAdNotfound  -1", output);
         Assert.DoesNotContain("OpenURL", output);
         Before(output, "Toast: tapped", "LoadLevel Menu");
@@ -53,7 +53,7 @@ public class RuleTests
     [Fact]
     public void ExitPromo_ButtonsAndTheBackKey()
     {
-        var output = Game.Play(Game.Config(), "wait 1", CloseMenuPromo, "key Escape", "key Escape", "key Escape", "tap 1100 50",
+        var output = Game.Play(Game.Config(), "wait 1", Game.CloseMenuPromo, "key Escape", "key Escape", "key Escape", "tap 1100 50",
             "key Escape", "tap 640 50", "key Escape", "tap 100 50", "call jarToast after");
         Assert.Equal(4, output.Count("renlatia  menuImg shwthis"));
         Assert.Contains("renlatia rateit click\nOpenURL market://details?id=com.my.game\n", output);
@@ -61,26 +61,26 @@ public class RuleTests
         Assert.EndsWith("renlatia Yes quit click\nApplication.Quit\n", output);
         Assert.DoesNotContain("MenuAdExitClicked", output);
 
-        output = Game.Play(Game.Config(("<mpadexit need=\"true\"", "<mpadexit need=\"false\"")), "wait 1", CloseMenuPromo, "key Escape");
+        output = Game.Play(Game.Config(("<mpadexit need=\"true\"", "<mpadexit need=\"false\"")), "wait 1", Game.CloseMenuPromo, "key Escape");
         Assert.EndsWith("renlatia imagenotloaded exit quit now\nApplication.Quit\n", output);
     }
 
     [Fact]
     public void MoreGames_CloseHiddenLoadsAndNoWebview()
     {
-        var output = Game.Play(Game.Config(), ShowWebview, "wait 1", CloseMenuPromo, "call moreGames", "link https://pages.example/mg2?do=close", "key Escape");
+        var output = Game.Play(Game.Config(), ShowWebview, "wait 1", Game.CloseMenuPromo, "call moreGames", "link https://pages.example/mg2?do=close", "key Escape");
         Assert.DoesNotContain("com.promo.hidden&referrer", output);
         Assert.Contains("WebViewBehavior loads https://pages.example/mg2?do=close\nWebViewBehavior hidden\nWebViewBehavior2 hidden", output);
         Assert.Contains("unity EEEEEEEEEEEEEscape clicked\nWebViewBehavior2 shown", output);
 
-        output = Game.Play(Game.Config(), "wait 1", CloseMenuPromo, "call moreGames");
+        output = Game.Play(Game.Config(), "wait 1", Game.CloseMenuPromo, "call moreGames");
         Assert.Contains("OpenURL https://store.example/dev?id=1234", output);
     }
 
     [Fact]
     public void ExitPage_NoRateitAPackageAndTheBackKeyOverTheMoreGamesPage()
     {
-        var output = Game.Play(Game.Config(), ShowWebview, "wait 1", CloseMenuPromo, "key Escape", "link https://pages.example/exit2?answer=no",
+        var output = Game.Play(Game.Config(), ShowWebview, "wait 1", Game.CloseMenuPromo, "key Escape", "link https://pages.example/exit2?answer=no",
             "key Escape", "link https://pages.example/exit2?answer=rateit", "key Escape", "link https://pages.example/exit2?id=com.promo.other",
             "call moreGames", "key Escape");
         Assert.Equal(3, output.Count("unity EEEEEEEEEEEEEscape clicked"));
@@ -93,7 +93,7 @@ public class RuleTests
     [Fact]
     public void PageActions_AdmobOncePerTimerWithTheNextRequestedAndTheRatingBetween()
     {
-        var output = Game.Play(Game.Config(("1_2_13r_4", "1_2_13_4")), "set gameConfigs.ratingTimeInSec 30", "wait 1", CloseMenuPromo,
+        var output = Game.Play(Game.Config(("1_2_13r_4", "1_2_13_4")), "set gameConfigs.ratingTimeInSec 30", "wait 1", Game.CloseMenuPromo,
             "call runActions menupage", "wait 31", "call runActions levelcompletpage", "call runActions levelcompletpage",
             "call jarToast waiting", "wait 45", "call jarToast due", "wait 15", "call runActions levelcompletpage");
         Assert.Equal(2, output.Count("Admob ad shown"));
@@ -104,7 +104,7 @@ public class RuleTests
     [Fact]
     public void PageActions_RotationTurnsToTheInterstitial()
     {
-        var output = Game.Play(Game.Config(), "wait 1", CloseMenuPromo, "call runActions menupage", "wait 91",
+        var output = Game.Play(Game.Config(), "wait 1", Game.CloseMenuPromo, "call runActions menupage", "wait 91",
             "call runActions levelcompletpage", "call runActions levelcompletpage", "wait 91", "call runActions levelcompletpage");
         Assert.Equal(1, output.Count("SendMessage showInterstitial has no receiver!"));
         Assert.Equal(2, output.Count("Admob ad shown"));
@@ -114,12 +114,12 @@ public class RuleTests
     [Fact]
     public void PageActions_AdsFreeOnItsPageAndNothingInTheEditor()
     {
-        var output = Game.Play(Game.Config(), "wait 1", CloseMenuPromo, "call runActions menupage", "call jarToast fail", "call runActions levelfailpage");
+        var output = Game.Play(Game.Config(), "wait 1", Game.CloseMenuPromo, "call runActions menupage", "call jarToast fail", "call runActions levelfailpage");
         var pages = output.Split("Toast: fail");
         Assert.DoesNotContain("checkAdFreeNeed", pages[0]);
         Assert.Contains("Balutm checkAdFreeNeed False", pages[1]);
 
-        output = Game.Play(Game.Config(), "set gameConfigs.isInEditor true", "wait 1", CloseMenuPromo, "call runActions menupage", "call shareWhatsapp hi");
+        output = Game.Play(Game.Config(), "set gameConfigs.isInEditor true", "wait 1", Game.CloseMenuPromo, "call runActions menupage", "call shareWhatsapp hi");
         Assert.Contains("runActions..You Don't Have Mobile..?menupage", output);
         Assert.DoesNotContain("Admob", output);
         Assert.DoesNotContain("Shared on", output);
@@ -132,7 +132,7 @@ public class RuleTests
         var closed = new TcpListener(IPAddress.Loopback, 0);
         closed.Start();
         closed.Stop();
-        var output = Game.Run(Game.Inspector(Game.Config()) + "wait 1\n" + MenuPromoImage + "\nwait 0.1", "http://" + closed.LocalEndpoint);
+        var output = Game.Run(Game.Inspector(Game.Config()) + "wait 1\n" + Game.MenuPromoImage + "\nwait 0.1", "http://" + closed.LocalEndpoint);
         Assert.Contains("Error at install to server..", output);
         Assert.Contains("Error at click to server..", output);
     }
