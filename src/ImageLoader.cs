@@ -33,6 +33,8 @@ public class ImageLoader : MonoBehaviour
 						Debug.Log("renlatia load menuad Image=" + imageToLoad);
 						if(imageToLoad!=null && imageToLoad.Length >2) {
 								StartCoroutine(LoadImage(imageToLoad));
+						}else {
+								Invoke("loadmenusomedelay", menuLevelLoadTime);
 						}
 				}else {
 						print("renlatia nomenu ad require..");

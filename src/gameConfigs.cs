@@ -118,7 +118,8 @@ public class gameConfigs : MonoBehaviour {
 		WWW ww = new WWW (xmlPaths3);
 		yield return ww;
 		if (ww.error == null) {
-			xmlparseNSetData(ww.text);
+			try{xmlparseNSetData(ww.text);}
+			catch (XmlException e){Debug.Log("Unity XMl S3 ERROR111: " + e.Message);StartCoroutine(loadBackupUrl());}
 		} else {
 			Debug.Log("Unity XMl S3 ERROR111: " + ww.error);
 			StartCoroutine(loadBackupUrl());
@@ -145,7 +146,8 @@ public class gameConfigs : MonoBehaviour {
 		
 		if (ww.error == null) {
 			Debug.Log("Balutm xml is loading from backup path");
-			xmlparseNSetData(ww.text);
+			try{xmlparseNSetData(ww.text);}
+			catch (XmlException e){Debug.Log("Unity XMl Backup ERROR22: " + e.Message);forlocalXML();}
 		} else {
 			
 			Debug.Log("Unity XMl Backup ERROR22: " + ww.error);

@@ -18,6 +18,11 @@ public class RuleTests
         Assert.Contains("Balutm xml is loading from backup path", output);
         Assert.Contains("WebViewBehavior loads https://pages.example/mg2?id=com.promo.hidden", output);
         Assert.Contains("Toast: Check: Not Found nothere XML in Resource", output);
+
+        var page = Game.Config(("<gameconfigs>", "Service Unavailable<gameconfigs>"));
+        output = Game.Play(page, "set gameConfigs.backupLink " + page, "wait 2");
+        Assert.Contains("Unity XMl Backup ERROR22: Data at the root level is invalid. Line 1, position 1.", output);
+        Assert.Contains("LoadLevel Menu", output);
     }
 
     [Fact]
@@ -39,6 +44,9 @@ public class RuleTests
 
         output = Game.Play(Game.Config((Game.Image, "file:///nowhere/promo.png")), "wait 0.5");
         Assert.Contains("renlatia pic png NOT loaded IO=file:///nowhere/promo.png", output);
+        Assert.Contains("LoadLevel Menu", output);
+
+        output = Game.Play(Game.Config(($"img2=\"{Game.Image}\"", "img2=\"\"")), "wait 1.5");
         Assert.Contains("LoadLevel Menu", output);
 
         output = Game.Play(Game.Config(("id=com.promo.menu", "id=com.promo.menu&amp;referrer=ads")), "wait 1", Game.MenuPromoImage);
