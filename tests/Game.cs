@@ -10,6 +10,8 @@ static class Game
 {
     // Taps on the 1280 x 720 screen: the menu promo's close button, and the middle of a full-screen promo image.
     public const string CloseMenuPromo = "tap 1200 680", MenuPromoImage = "tap 640 400";
+    // The Inspector value that shows the more-games and exit pages as web pages.
+    public const string ShowWebview = "set gameConfigs.showWebview true";
     static readonly string dir = Directory.CreateTempSubdirectory("adsetup-tests").FullName;
     public static readonly string Image = Write("promo.png", "");
     static int configs;

@@ -52,7 +52,7 @@ public class JobTests
     [Fact]
     public void MoreGames_ShowsThePageAndOpensAGameFromIt()
     {
-        var output = Game.Play(Game.Config(), "set gameConfigs.showWebview true", "wait 1", Game.CloseMenuPromo,
+        var output = Game.Play(Game.Config(), Game.ShowWebview, "wait 1", Game.CloseMenuPromo,
             "call moreGames", "link https://pages.example/mg2?id=com.promo.game");
         Assert.Contains("WebViewBehavior shown", output);
         Assert.Contains("OpenURL market://details?id=com.promo.game&referrer=com.my.game_mgnormal", output);
@@ -62,7 +62,7 @@ public class JobTests
     [Fact]
     public void ExitPage_BackKeyShowsItAndYesQuits()
     {
-        var output = Game.Play(Game.Config(), "set gameConfigs.showWebview true", "wait 1", Game.CloseMenuPromo,
+        var output = Game.Play(Game.Config(), Game.ShowWebview, "wait 1", Game.CloseMenuPromo,
             "key Escape", "link https://pages.example/exit2?answer=yes", "call jarToast after");
         Assert.Contains("WebViewBehavior2 shown", output);
         Assert.EndsWith("Application.Quit\n", output);

@@ -5,8 +5,6 @@ using Xunit;
 
 public class RuleTests
 {
-    const string ShowWebview = "set gameConfigs.showWebview true";
-
     static void Before(string output, string first, string then) =>
         Assert.InRange(output.IndexOf(first), 0, output.IndexOf(then));
 
@@ -76,7 +74,7 @@ public class RuleTests
     [Fact]
     public void MoreGames_CloseHiddenLoadsAndNoWebview()
     {
-        var output = Game.Play(Game.Config(), ShowWebview, "wait 1", Game.CloseMenuPromo, "call moreGames", "link https://pages.example/mg2?do=close", "key Escape");
+        var output = Game.Play(Game.Config(), Game.ShowWebview, "wait 1", Game.CloseMenuPromo, "call moreGames", "link https://pages.example/mg2?do=close", "key Escape");
         Assert.DoesNotContain("com.promo.hidden&referrer", output);
         Assert.Contains("WebViewBehavior loads https://pages.example/mg2?do=close\nWebViewBehavior hidden\nWebViewBehavior2 hidden", output);
         Assert.Contains("unity EEEEEEEEEEEEEscape clicked\nWebViewBehavior2 shown", output);
@@ -88,7 +86,7 @@ public class RuleTests
     [Fact]
     public void ExitPage_NoRateitAPackageAndTheBackKeyOverTheMoreGamesPage()
     {
-        var output = Game.Play(Game.Config(), ShowWebview, "wait 1", Game.CloseMenuPromo, "key Escape", "link https://pages.example/exit2?answer=no",
+        var output = Game.Play(Game.Config(), Game.ShowWebview, "wait 1", Game.CloseMenuPromo, "key Escape", "link https://pages.example/exit2?answer=no",
             "key Escape", "link https://pages.example/exit2?answer=rateit", "key Escape", "link https://pages.example/exit2?id=com.promo.other",
             "call moreGames", "key Escape");
         Assert.Equal(3, output.Count("unity EEEEEEEEEEEEEscape clicked"));
