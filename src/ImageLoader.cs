@@ -58,7 +58,7 @@ public class ImageLoader : MonoBehaviour
 						menuImg.transform.localScale=Vector3.zero;
 						menuImg.GetComponent<GUITexture>().pixelInset=new Rect(0,0, Screen.width, Screen.height);
 						menuImg.transform.position=new Vector3(0,0,11);
-						menuImg.GetComponent<GUITexture>().texture=www.texture as Texture;
+						menuImg.GetComponent<GUITexture>().texture=www.texture;
 						
 				}else {
 						// A failed download goes straight to the menu, with no delay.

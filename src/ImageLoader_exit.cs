@@ -36,7 +36,7 @@ public class ImageLoader_exit : MonoBehaviour {
 						// too.
 						menuImg.transform.parent=gameObject.transform;
 						menuImg.layer=gameObject.layer;
-						menuImg.GetComponent<GUITexture>().texture=www.texture as Texture;
+						menuImg.GetComponent<GUITexture>().texture=www.texture;
 					// Kept hidden until showThis is called.
 					menuImg.SetActive(false);
 				}else {

@@ -25,7 +25,7 @@ public class WebViewTest : MonoBehaviour {
 				m_callback = new  WebViewCallbackTest();
 			m_callback2=new WebViewCallbackTest2();
 				
-				webview=GetComponent<WebViewBehavior>()	as WebViewBehavior;	
+				webview=GetComponent<WebViewBehavior>();	
 					
 				if (webview != null) {
 						Debug.Log("Renlatia new tracking Webview "+ gameConfigs.moregameLinkNormal);
@@ -38,7 +38,7 @@ public class WebViewTest : MonoBehaviour {
 				}
 				
 
-					webview2=GetComponent<WebViewBehavior2>()	as WebViewBehavior2;	
+					webview2=GetComponent<WebViewBehavior2>();	
 						
 					if (webview2 != null) {
 						
