@@ -73,10 +73,7 @@ public class ImageLoader : MonoBehaviour
 	
 			if(closeBtn==null || closeBtn.normal.background==null) {
 						Debug.LogError("Hello...Pls add Close button image to the CloseBtn style in ImageLoader.cs");
-						object[] mbg = new object[1];
-						AndroidJavaClass mainAct = new AndroidJavaClass("com.example.passmsg.MainActivity");
-						mbg[0] = "Check: Close Button In ImageLoader.";
-						mainAct.CallStatic("showUnityMsg", mbg); // call static java method with some arg
+						new AndroidJavaClass("com.example.passmsg.MainActivity").CallStatic("showUnityMsg", "Check: Close Button In ImageLoader.");
 				}
 		}
 

@@ -14,9 +14,8 @@ using Kogarasi.WebView;
 								WebViewTest.mee.hidWebView();
 						}else if(aaa.Length>1 && aaa[1]!=null && aaa[1].Length >8) {
 								if(WebViewTest.mee.webview.isVisible) {		
-										string gotoMarket="market://details?id="+aaa[1];
 									gameConfigs.mee.clickstorePHP(aaa[1],"mgnormal");
-									Application.OpenURL(gotoMarket+"&referrer="+gameConfigs.gamePackageID+"_mgnormal");
+									Application.OpenURL("market://details?id="+aaa[1]+"&referrer="+gameConfigs.gamePackageID+"_mgnormal");
 								}
 						}
         }
