@@ -9,13 +9,13 @@ using Kogarasi.WebView;
     {
         public void onLoadStart(string url)
         {
-        	String[] aaa=url.Split('=');
-						if(aaa.Length>1 && aaa[1]=="close") {
+        	String[] urlParts=url.Split('=');
+						if(urlParts.Length>1 && urlParts[1]=="close") {
 								WebViewTest.mee.hidWebView();
-						}else if(aaa.Length>1 && aaa[1]!=null && aaa[1].Length >8) {
+						}else if(urlParts.Length>1 && urlParts[1]!=null && urlParts[1].Length >8) {
 								if(WebViewTest.mee.webview.isVisible) {		
-									gameConfigs.mee.clickstorePHP(aaa[1],"mgnormal");
-									Application.OpenURL("market://details?id="+aaa[1]+"&referrer="+gameConfigs.gamePackageID+"_mgnormal");
+									gameConfigs.mee.clickstorePHP(urlParts[1],"mgnormal");
+									Application.OpenURL("market://details?id="+urlParts[1]+"&referrer="+gameConfigs.gamePackageID+"_mgnormal");
 								}
 						}
         }

@@ -12,9 +12,9 @@ using Kogarasi.WebView;
         {
 					// Stays empty when the URL has no '=', so no branch runs.
 					string gotoMarket="";
-					String[] aaa=url.Split('=');
-					if(aaa.Length>1) {
-						gotoMarket=aaa[1];
+					String[] urlParts=url.Split('=');
+					if(urlParts.Length>1) {
+						gotoMarket=urlParts[1];
 					}
 					
 						if(gotoMarket=="yes"  ) {

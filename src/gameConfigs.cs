@@ -156,20 +156,20 @@ public class gameConfigs : MonoBehaviour {
 		}
 	}
 	
-	void showAbMobAdFinal5(){
+	void showAdmobAd(){
 		print ("balatm showAbMobAd in showAbMobAdFinal");
 		if( Time.time> adshowenAt+AdmobTimer ){
 			
 			if(PlayerPrefs.GetString(NoAdsDone)!="true" || testingBuild){
 				if(!isAdFreeExist())
 				{
-				 string  cvv=	new AndroidJavaClass("com.example.passmsg.MainActivity").CallStatic<string>("SHOWADMOB");
+				 string  adShowAnswer=	new AndroidJavaClass("com.example.passmsg.MainActivity").CallStatic<string>("SHOWADMOB");
 
-					if(cvv == null || cvv == "")
+					if(adShowAnswer == null || adShowAnswer == "")
 					{
 						jarToast("Error you are using Old Jar file, Take latest Jar from Pellato TM ");
 					}
-				if(cvv != null && cvv.Length > 2)
+				if(adShowAnswer != null && adShowAnswer.Length > 2)
 					{
 						
 		            nextRotAdIs=2;
@@ -221,8 +221,8 @@ public class gameConfigs : MonoBehaviour {
 	void localnotif(){
 		
 		if(!isInEditor){
-			PushNotificationsAndroid gg=new PushNotificationsAndroid();
-			gg.scheduleLocalNotification(localNotifText,86400);
+			PushNotificationsAndroid notifications=new PushNotificationsAndroid();
+			notifications.scheduleLocalNotification(localNotifText,86400);
 		}
 	}
 	
@@ -252,9 +252,9 @@ public class gameConfigs : MonoBehaviour {
 			Analytics.gua.sendEventHit ("pagesn","Menu",null,-1);
 			loadAdmobForMenu();
 			print("balatm in Menupage_________________");
-			string recc=new AndroidJavaClass("com.example.passmsg.MainActivity").CallStatic<string>("getReferrernow");
-			print("balatm got referrer in Menu page UnityDLL..SendingMessage "+recc);
-			gameObject.SendMessage("myreferrer",recc);
+			string referrer=new AndroidJavaClass("com.example.passmsg.MainActivity").CallStatic<string>("getReferrernow");
+			print("balatm got referrer in Menu page UnityDLL..SendingMessage "+referrer);
+			gameObject.SendMessage("myreferrer",referrer);
 			gameObject.SendMessage("onMenuPageAdEvent");
 			return;
 		}
@@ -309,11 +309,11 @@ public class gameConfigs : MonoBehaviour {
 			if(actionn==ACTION_Admob){
 				if(!needAdRotation ){
 					Debug.Log("Balutm no Rotation Ads");
-					showAbMobAdFinal5();
+					showAdmobAd();
 				}else{
 					Debug.Log("Balutm in Rotation Mode="+nextRotAdIs);
 					if(nextRotAdIs==1){
-						showAbMobAdFinal5();
+						showAdmobAd();
 					}else if(nextRotAdIs==2 && Time.time> adshowenAt+AdmobTimer && (!(PlayerPrefs.GetString(NoAdsDone)=="true" || (isAdFreeExist()))|| testingBuild)){
 						nextRotAdIs=1;
 						gameObject.SendMessage("showInterstitial");
